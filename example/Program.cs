@@ -114,7 +114,7 @@ public class scene {
 			board b = m.g3.GetComponent<board>();
 			s += grid(16, "?@", b.white, b.white2);
 		}
-		return s.Replace("\n", "\r\n");
+		return s;
 	}
 
 	private static string grid(int n, string letters, params GameObject[] marks){
