@@ -102,7 +102,7 @@ public class scene {
 	/// The texts that are shown, then the running chapter's board: '#' on, '.' off, and a letter
 	/// for each marker (N knight, o target, ? decoy; @ the face's marker).
 	/// </summary>
-	public static string draw(manager m){
+	private static string draw(manager m){
 		string s = "";
 		foreach(GUIText t in texts)
 			if(t != null && t.gameObject.activeInHierarchy) s += t.text + "\n\n";
