@@ -100,19 +100,20 @@ namespace UnityEngine {
 	public class MonoBehaviour : Component {
 
 		private bool started;
+		private MethodInfo update;
 
-		// Start and Update are private in the scripts, so they are found by reflection.
+		// Start and Update are private in the scripts, so they are found by reflection, once.
 		internal void run(){
 			if(!started){
 				started = true;
-				call("Start");
+				update = find("Update");
+				find("Start")?.Invoke(this, null);
 			}
-			call("Update");
+			update?.Invoke(this, null);
 		}
 
-		private void call(string method){
-			MethodInfo m = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if(m != null) m.Invoke(this, null);
+		private MethodInfo find(string method){
+			return GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 		}
 	}
 
