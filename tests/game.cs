@@ -46,7 +46,7 @@ public class game {
 
 	// From a to b on a wrapping board of n, each axis in -n/2+1..n/2.
 	private static Vector2 step(Vector3 a, Vector3 b, int n){
-		Func<float, float> w = d => (d % n + n) % n > n / 2 ? (d % n + n) % n - n : (d % n + n) % n;
+		Func<float, float> w = d => { float e = (d % n + n) % n; return e > n / 2 ? e - n : e; };
 		return new Vector2(w(b.x - a.x), w(b.y - a.y));
 	}
 
