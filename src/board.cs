@@ -126,7 +126,7 @@ public class board : MonoBehaviour {
 
 			l = GameObject.Find(p.x +"-"+ p.y);
 			white2.transform.position = l.transform.position + new Vector3(0f, 0f, -1.5f);
-			white2.GetComponent<Renderer>().material.color =l.GetComponent<Renderer>().material.color*(0.85f);
+			white2.GetComponent<Renderer>().material.color =l.GetComponent<Renderer>().sharedMaterial.color*(0.85f);
 
 			}
 

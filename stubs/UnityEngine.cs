@@ -124,6 +124,8 @@ namespace UnityEngine {
 
 	public class Renderer : Component {
 		public Material material;
+		// No copies are made here, so the shared material is the one set.
+		public Material sharedMaterial { get { return material; } }
 	}
 
 	public class Material : Object {
