@@ -47,7 +47,7 @@ public class manager : MonoBehaviour {
 
     	if(g2_timer < Time.time && b1&&!b2){
 			b2 = true;
-			g2.gameObject.SetActive(true);
+			g2.SetActive(true);
 		}
 
     	if(g2 ==null && g1 == null && !b3){
@@ -57,7 +57,7 @@ public class manager : MonoBehaviour {
 
     	if(b3 && g3_timer < Time.time && !b4 ){
 			b4 = true;			
-			g3.gameObject.SetActive(true);
+			g3.SetActive(true);
 		}
 	}
 		// The title shows only while no chapter is active, including the pause between chapters.

@@ -41,7 +41,6 @@ namespace UnityEngine {
 
 		public Transform transform;
 		public bool activeSelf { get; private set; } = true;
-		public GameObject gameObject { get { return this; } }
 
 		public GameObject(string name){
 			this.name = name;
