@@ -15,10 +15,10 @@ public class manager : MonoBehaviour {
 		AudioListener.volume =.5f;
 	}
 
-	private bool b1;
-	private bool b2;
-	private bool b3;
-	private bool b4;
+	private bool g1_done;
+	private bool g2_started;
+	private bool g2_done;
+	private bool g3_started;
 	private bool start;
 
 	private bool end;
@@ -40,23 +40,23 @@ public class manager : MonoBehaviour {
 
 		// A destroyed chapter compares equal to null, which is how completion is detected; each
 		// flag latches so timers are set once.
-		if(g1 ==null && !b1){
-			b1=true;
+		if(g1 ==null && !g1_done){
+			g1_done=true;
 			g2_timer = Time.time+5;
 		}
 
-    	if(g2_timer < Time.time && b1&&!b2){
-			b2 = true;
+    	if(g2_timer < Time.time && g1_done&&!g2_started){
+			g2_started = true;
 			g2.SetActive(true);
 		}
 
-    	if(g2 ==null && g1 == null && !b3){
-			b3=true;
+    	if(g2 ==null && g1 == null && !g2_done){
+			g2_done=true;
 			g3_timer = Time.time+5;
 		}
 
-    	if(b3 && g3_timer < Time.time && !b4 ){
-			b4 = true;			
+    	if(g2_done && g3_timer < Time.time && !g3_started ){
+			g3_started = true;			
 			g3.SetActive(true);
 		}
 	}
@@ -64,13 +64,13 @@ public class manager : MonoBehaviour {
 		chapter.SetActive((g1 == null || !g1.activeSelf) && (g2 == null || !g2.activeSelf) && (g3 == null || !g3.activeSelf));
 		
 		if(chapter.activeSelf){
-			if(b1)
+			if(g1_done)
 				chapter.GetComponent<GUIText>().text = "A GAME ABOUT\nNOTHING";
 			
-			if(b3)
+			if(g2_done)
 				chapter.GetComponent<GUIText>().text = "A GAME ABOUT\nFORGETTING\nSOMEONE'S FACE";
 
-			if(b4)
+			if(g3_started)
 				chapter.GetComponent<GUIText>().text = "";
 
 			// Five seconds after all three chapters are gone the application quits.
