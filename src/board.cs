@@ -96,7 +96,7 @@ public class board : MonoBehaviour {
 	/// Keeps jump_counter in 0..7 for steps of magnitude at most 8, e.g. 7+1 becomes 0 and 0-1
 	/// becomes 7.
 	/// </summary>
-	void up_j_c(int x){
+	void update_jump_counter(int x){
 
 		jump_counter = jump_counter + x;
 
@@ -173,7 +173,7 @@ public class board : MonoBehaviour {
 				l.GetComponent<square>().on = !(l.GetComponent<square>().on);
 
 				time_check = Time.time + 0.5f;
-				up_j_c(clock_wise);
+				update_jump_counter(clock_wise);
 				l = GameObject.Find(jumps[jump_counter].x+"-"+jumps[jump_counter].y);
 				l.GetComponent<square>().on = !(l.GetComponent<square>().on);
 			}
