@@ -136,7 +136,7 @@ public class board : MonoBehaviour {
 			if(click_counter >= 0){
 				// The first press keeps the start cell; later presses move to the currently
 				// cycling target.
-				p = new Vector2(jumps[jump_counter].x,jumps[jump_counter].y);
+				p = jumps[jump_counter];
 			}
 
 				click_counter++;
